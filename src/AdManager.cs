@@ -28,7 +28,7 @@ public class AdManager : MonoBehaviour {
 	BannerView bannerView;
 	InterstitialAd interstitial;
 
-	public bool isBLD {
+	public bool isBannerLoaded {
 		set;
 		get;
 	}
@@ -49,7 +49,7 @@ public class AdManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		isBLD = false;
+		isBannerLoaded = false;
 		requestAdBanner();
 	}
 	
@@ -80,7 +80,7 @@ public class AdManager : MonoBehaviour {
 	}
 
 	public void handleOnAdLoaded(object sender, EventArgs args) {
-		isBLD = true;
+		isBannerLoaded = true;
 	}
 
 	public void handleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {

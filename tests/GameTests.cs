@@ -140,7 +140,7 @@ public class GameTests {
 		build(0);
 		AdManager ads = AdManager.Instance;
 		ads.gameObject.SendMessage("Start");
-		Assert.True(ads.isBLD);
+		Assert.True(ads.isBannerLoaded);
 		Assert.True(ads.getBannerView().isShown);
 		ads.hideAdBanner();
 		Assert.False(ads.getBannerView().isShown);
