@@ -68,8 +68,7 @@ public class AdManager : MonoBehaviour {
 		if(bannerView != null) {
 			bannerView.Destroy();
 		}
-		string bannerid = "unused";
-		bannerid = "ca-app-pub-0000000000000000/0000000000";
+		string bannerid = "ca-app-pub-0000000000000000/0000000000";
 		bannerView = new BannerView(bannerid, AdSize.SmartBanner, AdPosition.Bottom);
 		bannerView.OnAdLoaded += this.handleOnAdLoaded;
 		if (bannerView != null) {
@@ -116,8 +115,7 @@ public class AdManager : MonoBehaviour {
 		if (PlayerPrefs.GetInt("game_prefs_adcount",0) < AD_INST_COUNT) {  
 			return;
 		}
-		string interstitialid = "unused";
-		interstitialid = "ca-app-pub-0000000000000000/1111111111";
+		string interstitialid = "ca-app-pub-0000000000000000/1111111111";
 		// Replaces any earlier interstitial object.
 		if(interstitial != null) {
 			interstitial.Destroy();
@@ -159,9 +157,7 @@ public class AdManager : MonoBehaviour {
 			if (Camera.main.GetComponent<CameraFollow>()) {	// MAIN GAME
 				Camera.main.GetComponent<CameraFollow>().addJump(n);
 			} else {	// = Start HOME
-				int n1 =  PlayerPrefs.GetInt("game_prefs_jump",0);
-				n1 = n1 + n;
-				PlayerPrefs.SetInt("game_prefs_jump", n1);
+				PlayerPrefs.SetInt("game_prefs_jump", PlayerPrefs.GetInt("game_prefs_jump",0) + n);
 			}
 			AudioFX.Instance.ding();
 		}

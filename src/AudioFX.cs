@@ -55,7 +55,7 @@ public class AudioFX : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Restores the saved mute setting, stored as 1 for muted.
-		mute( PlayerPrefs.GetInt("game_prefs_mute",0) == 1 ? true: false);
+		mute( PlayerPrefs.GetInt("game_prefs_mute",0) == 1 );
 	}
 		
 	public void mute(bool b) {
