@@ -76,7 +76,6 @@ public class BallControls : MonoBehaviour {
 		}
 			
 
-		Vector2 pos = Vector2.zero;
 		if( Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android ) {
 			if (Input.touchCount <= 0) {
 				tapCount = 0;
@@ -94,8 +93,7 @@ public class BallControls : MonoBehaviour {
 			}
 			tapTimeBegan = Time.time;
 			tapCount += 1;
-			pos = touch.position;
-			rigibody.AddForce( pos.x * perPixelForceX , 15.8f, 0f);
+			rigibody.AddForce( touch.position.x * perPixelForceX , 15.8f, 0f);
 			cameraFollow.currentJumpCount += 1;
 			// Training mode does not spend jumps.
 			if (HomeCamera.isTraining == false) {
@@ -114,8 +112,7 @@ public class BallControls : MonoBehaviour {
 			}
 			tapTimeBegan = Time.time;
 			tapCount += 1;
-			pos = Input.mousePosition;
-			rigibody.AddForce( pos.x * perPixelForceX , 15.8f, 0f);
+			rigibody.AddForce( Input.mousePosition.x * perPixelForceX , 15.8f, 0f);
 			cameraFollow.currentJumpCount += 1;
 			if (HomeCamera.isTraining == false) {
 				cameraFollow.addJump(-1);

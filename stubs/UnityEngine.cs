@@ -150,12 +150,6 @@ namespace UnityEngine {
 
 	public struct Vector2 {
 		public float x, y;
-
-		public static Vector2 zero { get { return new Vector2(); } }
-
-		public static implicit operator Vector2 (Vector3 v) {
-			return new Vector2 { x = v.x, y = v.y };
-		}
 	}
 
 	public enum TouchPhase { Began, Ended, Canceled }
